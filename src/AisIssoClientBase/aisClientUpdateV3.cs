@@ -20,7 +20,7 @@ namespace AisIssoClientBase
         /// <summary>
         /// MD5 is used only to compare file contents with the server copy and with the updater.
         /// </summary>
-        private static byte[] getFileHash(string fileName)
+        internal static byte[] getFileHash(string fileName)
         {
             using (var md5 = MD5.Create())
             {
