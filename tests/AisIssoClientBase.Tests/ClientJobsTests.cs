@@ -1,0 +1,183 @@
+using AisModuleCore;
+using AisModuleCoreUI;
+using DevExpress.XtraEditors;
+using IAis7Connect;
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace AisIssoClientBase.Tests
+{
+    /// <summary>
+    /// The client's jobs, run as the start joins them, against the server stand-in
+    /// </summary>
+    public class ClientJobsTests : IClassFixture<ServerStandIn>
+    {
+        private const BindingFlags privateMember = BindingFlags.NonPublic | BindingFlags.Instance;
+        private readonly ServerStandIn server;
+
+        public ClientJobsTests(ServerStandIn server)
+        {
+            this.server = server;
+        }
+
+        private static aisClientStart start => aisAppCoordinator.Instance.GetModule<aisClientStart>();
+
+        private static T control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+        /// <summary>
+        /// The login window once it has shown and asked the server for its data sets
+        /// </summary>
+        internal static FormAisLogin openLogin(bool demo = false)
+        {
+            Properties.Settings.Default.serverHost = "localhost";
+            var form = new FormAisLogin(demo);
+            form.Show();
+            for (int i = 0; i < 100 && !control<SimpleButton>(form, "buttonOk").Enabled; i++, Thread.Sleep(50))
+                Application.DoEvents();
+            return form;
+        }
+
+        internal static DialogResult logIn(string dataSet)
+        {
+            using (var form = openLogin())
+            {
+                var connects = control<ComboBoxEdit>(form, "comboBoxConnects");
+                connects.SelectedItem = connects.Properties.Items.Cast<aisDbSet>().First(d => d.Name == dataSet);
+                control<SimpleButton>(form, "buttonOk").PerformClick();
+                // The keep-alive that a login starts is driven by the tests themselves
+                ((System.Timers.Timer)typeof(aisClientStart).GetField("timer", privateMember).GetValue(start)).Stop();
+                return form.DialogResult;
+            }
+        }
+
+        /// <summary>
+        /// One keep-alive tick
+        /// </summary>
+        private static void poll() => typeof(aisClientStart).GetMethod("timer_Elapsed", privateMember).Invoke(start, new object[] { null, null });
+
+        [Fact]
+        public void LoginWindowShowsAppNameAndDescriptionFromConfig()
+        {
+            using (var form = openLogin())
+            {
+                Assert.Equal("АИС ИССО-Н", form.Text);
+                Assert.Equal(aisAppCoordinator.Instance.AppName, control<Label>(form, "label3").Text);
+                Assert.StartsWith("Автоматизированная система", control<Label>(form, "label4").Text);
+            }
+        }
+
+        [Theory]
+        [InlineData(0, "Основной")]
+        [InlineData(2, "Учебный")]
+        public void DataSetsFillAndTheLastUsedOrTheDefaultIsSelected(int lastUsed, string selected)
+        {
+            Properties.Settings.Default.dbSet = lastUsed;
+            using (var form = openLogin())
+            {
+                var connects = control<ComboBoxEdit>(form, "comboBoxConnects");
+                Assert.Equal(new[] { "Архив", "Учебный", "Основной" }, connects.Properties.Items.Cast<aisDbSet>().Select(d => d.Name));
+                Assert.Equal(selected, connects.Text);
+                Assert.True(control<SimpleButton>(form, "buttonOk").Enabled);
+            }
+        }
+
+        [Fact]
+        public void LoginDownloadsAndLoadsTheClientModulesAndRemembersServerAndDataSet()
+        {
+            string module = Path.Combine(aisAppCoordinator.UserAppDir, "Ais7ClientModuleCallback.dll");
+            File.Delete(module);
+            Properties.Settings.Default.dbSet = 1;
+            using (var boxes = new MessageBoxes())
+            {
+                Assert.Equal(DialogResult.OK, logIn("Основной"));
+                Assert.Contains(boxes.Texts, t => t.StartsWith("Лицензионный ключ SenseLock не обнаружен"));
+            }
+            Assert.True(File.Exists(module));
+            Assert.Equal("ais7ClientModuleCallback", aisAppCoordinator.Instance.GetModule<aisClientModule>().GetType().Name);
+            Assert.Equal(0, Properties.Settings.Default.dbSet);
+            Assert.StartsWith("localhost", Properties.Settings.Default.serverHost);
+        }
+
+        [Fact]
+        public void RefusedLoginShowsTheServersText()
+        {
+            using (var boxes = new MessageBoxes())
+            {
+                Assert.Equal(DialogResult.Cancel, logIn("Архив"));
+                Assert.Contains(boxes.Texts, t => t.EndsWith("не имеет доступа к набору данных \"Архив\"."));
+            }
+        }
+
+        [Fact]
+        public void FailedModuleDownloadRaisesTheLoginError()
+        {
+            string modules = Path.Combine(ServerStandIn.Dir, "modules.txt");
+            string list = File.ReadAllText(modules);
+            File.AppendAllText(modules, "Missing.dll;2\n");
+            try
+            {
+                using (new MessageBoxes())
+                    Assert.StartsWith("Загрузка клиентских модулей выполнена с ошибками",
+                        Assert.Throws<Exception>(() => logIn("Основной")).Message);
+            }
+            finally
+            {
+                File.WriteAllText(modules, list);
+            }
+        }
+
+        [Fact]
+        public void ALineTypedAtTheServerIsShownByTheCallbackModule()
+        {
+            using (var boxes = new MessageBoxes())
+            {
+                logIn("Основной");
+                server.Type("Сервер будет перезапущен в 18:00");
+                Assert.True(server.WaitFor("Сервер будет перезапущен"));
+                poll();
+                Assert.Contains("Сервер будет перезапущен в 18:00", boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void SixFailedPollsInARowCloseTheMainWindow()
+        {
+            const string error = "Ошибка связи с сервером. Приложение будет закрыто.";
+            using (var boxes = new MessageBoxes())
+            {
+                logIn("Основной");
+                poll();
+                server.Stop();
+                try
+                {
+                    Form main = aisUICoordinator.Instance.ApplicationForm;
+                    for (int i = 0; i < 5; i++)
+                        poll();
+                    Assert.DoesNotContain(error, boxes.Texts);
+                    Assert.False(main.IsDisposed);
+                    poll();
+                    Assert.Contains(error, boxes.Texts);
+                    Assert.True(main.IsDisposed);
+                }
+                finally
+                {
+                    server.Start();
+                }
+            }
+        }
+
+        [Fact]
+        public void LeavingTellsTheServer()
+        {
+            using (new MessageBoxes())
+                logIn("Основной");
+            start.Disconnect();
+            Assert.True(server.WaitFor("Отключение"));
+        }
+    }
+}
