@@ -134,16 +134,20 @@ namespace AisServer
         }
 
         /// <summary>
-        /// Current client files as ".\sub\file"
+        /// The current client files
         /// </summary>
         private static string clientFilesDir => Directory.CreateDirectory(dataPath("clientfiles")).FullName;
 
-        private static string clientFile(string relative) => clientFilesDir + relative.Substring(1).Replace('\\', Path.DirectorySeparatorChar);
+        private static string[] clientFiles => Directory.GetFiles(clientFilesDir, "*", SearchOption.AllDirectories);
+
+        /// <summary>
+        /// A client file's path as the client names it: ".\sub\file"
+        /// </summary>
+        private static string relative(string file) => "." + file.Substring(clientFilesDir.Length).Replace(Path.DirectorySeparatorChar, '\\');
 
         public string[] GetClientUpdates()
         {
-            return Directory.GetFiles(clientFilesDir, "*", SearchOption.AllDirectories)
-                .Select(f => "." + f.Substring(clientFilesDir.Length).Replace(Path.DirectorySeparatorChar, '\\')).ToArray();
+            return clientFiles.Select(relative).ToArray();
         }
 
         public string[] Check4NewFilesEx(List<Tuple<string, byte[]>> files, Version version)
@@ -151,15 +155,16 @@ namespace AisServer
             var client = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
             foreach (var file in files)
                 client[file.Item1.Replace('/', '\\')] = file.Item2;
-            string[] outdated = GetClientUpdates()
-                .Where(f => !client.TryGetValue(f, out byte[] h) || !h.SequenceEqual(hash(File.ReadAllBytes(clientFile(f))))).ToArray();
+            string[] outdated = clientFiles
+                .Where(f => !client.TryGetValue(relative(f), out byte[] h) || !h.SequenceEqual(hash(File.ReadAllBytes(f))))
+                .Select(relative).ToArray();
             Program.Log($"Проверка обновлений клиента {version}: {outdated.Length} файл(ов) устарело");
             return outdated;
         }
 
         public byte[] GetNewFile(string fileName)
         {
-            return File.ReadAllBytes(clientFile(fileName));
+            return File.ReadAllBytes(clientFilesDir + fileName.Substring(1).Replace('\\', Path.DirectorySeparatorChar));
         }
 
         public byte[] GetClientUpdate(string fileName)

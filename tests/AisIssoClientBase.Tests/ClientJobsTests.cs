@@ -171,6 +171,51 @@ namespace AisIssoClientBase.Tests
             }
         }
 
+        /// <summary>
+        /// Publish client files on the server, as a ".\\"-relative name and content each, and check for updates
+        /// </summary>
+        private static bool checkUpdatesWith(params string[] nameAndContent)
+        {
+            string clientFiles = Path.Combine(ServerStandIn.Dir, "clientfiles");
+            try
+            {
+                for (int i = 0; i < nameAndContent.Length; i += 2)
+                {
+                    string file = Path.Combine(clientFiles, nameAndContent[i]);
+                    Directory.CreateDirectory(Path.GetDirectoryName(file));
+                    File.WriteAllText(file, nameAndContent[i + 1]);
+                }
+                aisAppCoordinator.Instance.ServerHost = "localhost";
+                bool found = aisClientUpdateV3.checkUpdates();
+                typeof(aisClientUpdateV3).GetMethod("writeFilesToUpdate", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                return found;
+            }
+            finally
+            {
+                Directory.Delete(clientFiles, true);
+            }
+        }
+
+        private static string inAppDir(string name) => Path.Combine(aisAppCoordinator.AppDir, name);
+
+        [Fact]
+        public void OutOfDateFilesAreFetchedIntoUpdatesAndListedForTheUpdater()
+        {
+            File.WriteAllText(inAppDir("readme.txt"), "версия 1");
+            Assert.True(checkUpdatesWith("docs/new.txt", "новый файл", "readme.txt", "версия 2", "AisIssoClientBase.Tests.dll.config", File.ReadAllText(inAppDir("AisIssoClientBase.Tests.dll.config"))));
+            Assert.Equal("новый файл", File.ReadAllText(inAppDir("updates/docs/new.txt")));
+            Assert.Equal("версия 2", File.ReadAllText(inAppDir("updates/readme.txt")));
+            Assert.Equal(new[] { @".\docs\new.txt", @".\readme.txt" }, File.ReadAllLines(inAppDir("files2update.txt")).OrderBy(f => f));
+        }
+
+        [Fact]
+        public void AFileThatWouldLandOutsideUpdatesIsSkippedAndLeftOutOfTheList()
+        {
+            Assert.True(checkUpdatesWith(@"..\outside.txt", "вне каталога", "inside.txt", "в каталоге"));
+            Assert.False(File.Exists(inAppDir("outside.txt")));
+            Assert.Equal(new[] { @".\inside.txt" }, File.ReadAllLines(inAppDir("files2update.txt")));
+        }
+
         [Fact]
         public void LeavingTellsTheServer()
         {
