@@ -106,7 +106,6 @@ namespace AisIssoClientBase
                 buttonOk.Enabled = true;
                 buttonOk.Focus();
             }
-            buttonOk.Enabled = false;
         }
 
         /// <summary>
@@ -228,7 +227,7 @@ namespace AisIssoClientBase
                     aisAppCoordinator.Instance.Port, DatabaseId);
                 if (checkLoginResult.Id != Guid.Empty)
                 {
-                    aisLogger.Write("Вход на сервер " + textBoxAddrWCF.Text + ", база данных " + ((IAis7Connect.aisDbSet)comboBoxConnects.SelectedItem).Name);
+                    aisLogger.Write("Вход на сервер " + textBoxAddrWCF.Text + ", база данных " + DatabaseName);
                     AisModuleCore.aisAppCoordinator.Instance.ServerHost = textBoxAddrWCF.Text;
                     this.DialogResult = DoInit() ? DialogResult.OK : DialogResult.Cancel;
                     if (Demo)
