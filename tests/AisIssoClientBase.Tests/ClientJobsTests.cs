@@ -3,6 +3,7 @@ using AisModuleCoreUI;
 using DevExpress.XtraEditors;
 using IAis7Connect;
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -42,12 +43,16 @@ namespace AisIssoClientBase.Tests
             return form;
         }
 
+        /// <summary>
+        /// Log in to a data set, or (with null) start the demo and log in to it
+        /// </summary>
         internal static DialogResult logIn(string dataSet)
         {
-            using (var form = openLogin())
+            using (var form = openLogin(dataSet == null))
             {
                 var connects = control<ComboBoxEdit>(form, "comboBoxConnects");
-                connects.SelectedItem = connects.Properties.Items.Cast<aisDbSet>().First(d => d.Name == dataSet);
+                if (dataSet != null)
+                    connects.SelectedItem = connects.Properties.Items.Cast<aisDbSet>().First(d => d.Name == dataSet);
                 control<SimpleButton>(form, "buttonOk").PerformClick();
                 // The keep-alive that a login starts is driven by the tests themselves
                 ((System.Timers.Timer)typeof(aisClientStart).GetField("timer", privateMember).GetValue(start)).Stop();
@@ -214,6 +219,38 @@ namespace AisIssoClientBase.Tests
             Assert.True(checkUpdatesWith(@"..\outside.txt", "вне каталога", "inside.txt", "в каталоге"));
             Assert.False(File.Exists(inAppDir("outside.txt")));
             Assert.Equal(new[] { @".\inside.txt" }, File.ReadAllLines(inAppDir("files2update.txt")));
+        }
+
+        [Fact]
+        public void DemoLogsInToTheConfiguredDemoDataSetWithOnePress()
+        {
+            using (new MessageBoxes())
+                Assert.Equal(DialogResult.OK, logIn(null));
+            Assert.Equal(2000, aisAppCoordinator.Instance.DatabaseId);
+            Assert.Equal("Демонстрационная", aisAppCoordinator.Instance.DatabaseName);
+            Assert.True(server.WaitFor("набор данных 2000"));
+        }
+
+        [Fact]
+        public void ErrorDialogWritesAPageThatPostsTheErrorToSupport()
+        {
+            aisAppCoordinator.Instance.ClearTempAppDir();
+            using (var dialog = new ais7FormException(new Exception("Модуль 'Паспорт' не найден"), aisAppCoordinator.Instance.AppName))
+            {
+                dialog.Show();
+                try
+                {
+                    control<SimpleButton>(dialog, "buttonSend").PerformClick();
+                }
+                catch (Win32Exception)
+                {
+                    // Mono hands no .html file to a browser
+                }
+            }
+            string page = File.ReadAllText(Directory.GetFiles(aisAppCoordinator.Instance.TempAppDir, "*.html").Single());
+            Assert.Contains("action=\"http://localhost:8734/Support/Home/NewTask\" method=\"post\"", page);
+            Assert.Contains("name='exception' type='hidden' value='System.Exception: Модуль Паспорт не найден", page);
+            Assert.Contains("System.Exception: Модуль 'Паспорт' не найден", File.ReadAllText(AisLog.aisLogger.LogFile));
         }
 
         [Fact]
