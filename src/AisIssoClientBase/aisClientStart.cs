@@ -154,9 +154,10 @@ namespace AisIssoClientBase
                 skipTimerEvent = false;
             }
 
-            // After 6 failed polls in a row (about 30 s at 5000 ms) the app is shut down.
+            // After 6 failed polls in a row (about 30 s at 5000 ms) the poll stops and the app is shut down.
             if (skipCount > 5)
             {
+                timer.Stop();
                 MessageBox.Show("Ошибка связи с сервером. Приложение будет закрыто.", aisAppCoordinator.Instance.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // Elapsed runs on a pool thread, so the main form is closed through BeginInvoke on
                 // its own thread.
