@@ -133,7 +133,17 @@ namespace AisIssoClientBase
                     }
                     if (!Directory.Exists(Path.GetDirectoryName(fNameDest)))
                         Directory.CreateDirectory(Path.GetDirectoryName(fNameDest));
-                    byte[] data = proxy.GetNewFile(file);
+                    byte[] data;
+                    try
+                    {
+                        data = proxy.GetNewFile(file);
+                    }
+                    catch (Exception e)
+                    {
+                        aisLogger.Write(e);
+                        // A failed download is "no update" too, so the app still starts.
+                        return false;
+                    }
                     File.WriteAllBytes(fNameDest, data);
                     aisLogger.Write($"Файл {fNameDest} загружен ({data.Length}b)");
                     acceptedFiles.Add(file);
