@@ -36,6 +36,7 @@ namespace AisIssoClientBase
             {
                 Mutex mutex = null;
                 Mutex.TryOpenExisting(MutexName, out mutex);
+                mutex?.Dispose();
                 return mutex == null;
             }
         }
@@ -234,7 +235,8 @@ namespace AisIssoClientBase
                         AisModuleCore.aisAppCoordinator.Instance.DatabaseId = AisConfig.aisConfig.KeyValue("DemoDB", 2000);
                     Properties.Settings.Default.dbSet = DatabaseId;
                     Properties.Settings.Default.Save();
-                    AisModuleCore.aisAppCoordinator.Instance.GetModule<aisClientStart>().startMsgTimer();
+                    if (this.DialogResult == DialogResult.OK)
+                        AisModuleCore.aisAppCoordinator.Instance.GetModule<aisClientStart>().startMsgTimer();
                     Close();
                 }
                 else
