@@ -19,6 +19,9 @@ namespace AisIssoClientBase
         static void Main(string[] args)
         {
             Application.EnableVisualStyles();
+            // The server calls are synchronous and made from the UI thread; a Windows Forms context would
+            // take their completions onto that blocked thread under Mono and stall each for its timeout
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             aisAppCoordinator.Instance.LoadModuleTypes(typeof(aisModule), new List<string> { Assembly.GetExecutingAssembly().Location }, false);
             Application.ThreadException += (sender, e) =>
                 new ais7FormException(e.Exception, aisAppCoordinator.Instance.AppName).ShowDialog();
