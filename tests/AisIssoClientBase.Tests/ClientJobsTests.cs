@@ -55,10 +55,12 @@ namespace AisIssoClientBase.Tests
                     connects.SelectedItem = connects.Properties.Items.Cast<aisDbSet>().First(d => d.Name == dataSet);
                 control<SimpleButton>(form, "buttonOk").PerformClick();
                 // The keep-alive that a login starts is driven by the tests themselves
-                ((System.Timers.Timer)typeof(aisClientStart).GetField("timer", privateMember).GetValue(start)).Stop();
+                timer.Stop();
                 return form.DialogResult;
             }
         }
+
+        private static System.Timers.Timer timer => (System.Timers.Timer)typeof(aisClientStart).GetField("timer", privateMember).GetValue(start);
 
         /// <summary>
         /// One keep-alive tick
@@ -165,9 +167,12 @@ namespace AisIssoClientBase.Tests
                         poll();
                     Assert.DoesNotContain(error, boxes.Texts);
                     Assert.False(main.IsDisposed);
+                    timer.Start();
                     poll();
                     Assert.Contains(error, boxes.Texts);
                     Assert.True(main.IsDisposed);
+                    // No later tick shows the error again
+                    Assert.False(timer.Enabled);
                 }
                 finally
                 {
@@ -219,6 +224,30 @@ namespace AisIssoClientBase.Tests
             Assert.True(checkUpdatesWith(@"..\outside.txt", "вне каталога", "inside.txt", "в каталоге"));
             Assert.False(File.Exists(inAppDir("outside.txt")));
             Assert.Equal(new[] { @".\inside.txt" }, File.ReadAllLines(inAppDir("files2update.txt")));
+        }
+
+        [Fact]
+        public void AServerLostDuringTheDownloadMeansNoUpdate()
+        {
+            string updates = inAppDir("updates");
+            if (Directory.Exists(updates))
+                Directory.Delete(updates, true);
+            var stop = new Thread(() =>
+            {
+                for (int i = 0; i < 10000 && !(Directory.Exists(updates) && Directory.EnumerateFiles(updates).Any()); i++)
+                    Thread.Sleep(1);
+                server.Stop();
+            });
+            stop.Start();
+            try
+            {
+                Assert.False(checkUpdatesWith(Enumerable.Range(0, 200).SelectMany(i => new[] { $"new{i}.txt", "новый файл" }).ToArray()));
+            }
+            finally
+            {
+                stop.Join();
+                server.Start();
+            }
         }
 
         [Fact]
