@@ -216,7 +216,7 @@ namespace AisIssoClientBase
             {
                 //Запомнить аресс сервера
                 List<string> hosts = new List<string>(this.textBoxAddrWCF.Properties.Items.Cast<string>());
-                int index = (from lower in hosts.ConvertAll<string>((host) => host.ToLower()) select lower).ToList()
+                int index = hosts.ConvertAll<string>((host) => host.ToLower())
                     .IndexOf(textBoxAddrWCF.Text.ToLower());
                 if (index >= 0)
                     hosts.RemoveAt(index);
@@ -264,7 +264,7 @@ namespace AisIssoClientBase
         private bool DoInit()
         {
             //Дополнительные действия инициализации, обращения к серверу и пр.                    
-            if ((aisClientUpdateV3.checkUpdates()))
+            if (aisClientUpdateV3.checkUpdates())
                 if (MessageBox.Show(this,
                     "Новая версия программного обеспечения загружена и готова к установке.\nЗапустить автоматическое обновление?", this.Text,
                      MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
@@ -288,8 +288,6 @@ namespace AisIssoClientBase
             List<string> clientAssemblies = Directory.GetFiles(AisModuleCore.aisAppCoordinator.AppDir, "*.dll").ToList();
 
             var clModList = aisAppCoordinator.Instance.GetModule<aisClientStart>().ModuleList();
-            string saName = "assemblyList.xml";
-            string destName = aisAppCoordinator.UserAppDir + "\\" + saName;
             var files = aisAppCoordinator.Instance.GetModule<aisClientStart>().AssemblyList(clModList);
             var downloaders = new List<AssemblyDownloader>();
             foreach (var arr in split<string>(files.AList.Select((i) => i.name).Distinct(), 5))
