@@ -83,7 +83,7 @@ namespace AisIssoClientBase
         /// <param name="message">Дополнительное сообщение (Null - нет сообщения)</param>
         /// <returns>Список базовых параметров подключения</returns>
         public aisDbSet[] GetConnectList(string host, int port, out string message)
-             => aisBinding.GetChannel<IaisClientStart>(host, port).GetConnectList(out message)?.ToList().ToArray();
+             => aisBinding.GetChannel<IaisClientStart>(host, port).GetConnectList(out message);
 
         /// <summary>
         /// Проверка пользователя в связи с используемой политикой безопасности, при необходимости

@@ -93,7 +93,6 @@ namespace AisIssoClientBase
             // DevExpress files are left out of the hash list. Paths become relative as ".\..." by
             // replacing the app dir, e.g. "C:\App\x\a.dll" -> ".\x\a.dll".
             List<Tuple<string, byte[]>> hashedFiles = Directory.GetFiles(clientFilesDir, "*.*", SearchOption.AllDirectories)
-                .ToList()
                 .Where(i => !i.ToLower().Contains("devexpress"))
                 .Select(file => new Tuple<string, byte[]>(file.Replace(clientFilesDir, "."), getFileHash(file))).ToList();
 
