@@ -72,7 +72,7 @@ namespace AisIssoClientBase
         /// </summary>
         readonly System.Timers.Timer timer = new System.Timers.Timer(5000);
         bool skipTimerEvent = false;
-        int skipCount = 0;
+        int failedPollCount = 0;
         private delegate void CloseMainFormDelegate();
 
         /// <summary>
@@ -140,22 +140,22 @@ namespace AisIssoClientBase
                 if (startModule == null)
                     startModule = aisAppCoordinator.Instance.GetModule<aisClientStart>();
                 skipTimerEvent = true;
-                // skipCount goes up before the call and back to 0 only on success, so it counts
+                // failedPollCount goes up before the call and back to 0 only on success, so it counts
                 // failed polls in a row.
-                skipCount++;
+                failedPollCount++;
                 msgQueue = startModule?.KeepConnect();
                 skipTimerEvent = false;
-                skipCount = 0;
+                failedPollCount = 0;
             }
             catch
             {
-                // On failure only the busy flag is cleared; skipCount keeps growing until a call
+                // On failure only the busy flag is cleared; failedPollCount keeps growing until a call
                 // succeeds.
                 skipTimerEvent = false;
             }
 
             // After 6 failed polls in a row (about 30 s at 5000 ms) the poll stops and the app is shut down.
-            if (skipCount > 5)
+            if (failedPollCount > 5)
             {
                 timer.Stop();
                 MessageBox.Show("Ошибка связи с сервером. Приложение будет закрыто.", aisAppCoordinator.Instance.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
