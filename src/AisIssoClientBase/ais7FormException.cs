@@ -40,7 +40,7 @@ namespace AisIssoClientBase
                 // form closes.
                 if (ModifierKeys == Keys.Control)
                     Clipboard.SetText(exData.ToString());
-                Close(); ;
+                Close();
             };
 
             buttonSend.Click += (sender, e) =>
@@ -54,15 +54,13 @@ namespace AisIssoClientBase
                 file2send += @"</form></body></html>";
                 // A random file name keeps pages from repeated reports from overwriting each other
                 // in the temp folder.
-                string localAppDataHtml = $@"{aisAppCoordinator.Instance.TempAppDir}\{Path.GetRandomFileName()}.html";
-                var sr = File.Create(localAppDataHtml);
-                sr.Close();
-                var sw = new StreamWriter(localAppDataHtml);
+                string tempHtmlFile = $@"{aisAppCoordinator.Instance.TempAppDir}\{Path.GetRandomFileName()}.html";
+                var sw = new StreamWriter(tempHtmlFile);
                 sw.Write(file2send);
                 sw.Close();
 
                 // The .html file is opened by the shell, so it goes to the default browser.
-                Process.Start(localAppDataHtml);
+                Process.Start(tempHtmlFile);
                 Close();
             };
         }
