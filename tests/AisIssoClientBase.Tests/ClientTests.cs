@@ -14,14 +14,14 @@ using Xunit;
 namespace AisIssoClientBase.Tests
 {
     /// <summary>
-    /// The client's jobs, run as the start joins them, against the server stand-in
+    /// The client's features, run the way Program.Main joins them, against the server stand-in
     /// </summary>
-    public class ClientJobsTests : IClassFixture<ServerStandIn>
+    public class ClientTests : IClassFixture<ServerStandIn>
     {
         private const BindingFlags privateMember = BindingFlags.NonPublic | BindingFlags.Instance;
         private readonly ServerStandIn server;
 
-        public ClientJobsTests(ServerStandIn server)
+        public ClientTests(ServerStandIn server)
         {
             this.server = server;
         }
